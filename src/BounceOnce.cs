@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class BounceOnce : MonoBehaviour {
+
+    public AnimationCurve curve = new AnimationCurve();
+
+    private Vector3 size;
+    private float time;
+
+    private bool run;
+
+    void Start() {
+        size = transform.localScale;
+    }
+
+    void Update() {
+        // Time counts from the first frame, not from Trigger, so the curve is sampled at total
+        // elapsed seconds.
+        time += Time.deltaTime;
+        
+        if (run) {
+            transform.localScale = new Vector3(size.x * curve.Evaluate(time), size.y * curve.Evaluate(time), size.z);
+        }
+    }
+
+    public void Trigger() {
+        run = true;
+    }
+}
