@@ -21,7 +21,7 @@ public class DisplayLevelInformation : MonoBehaviour
 
 	bool startOnce = false;
 
-	public Button buttonScript;
+	public UnityEngine.UI.Button buttonScript;
 
 	// Use this for initialization
 	void Start ()

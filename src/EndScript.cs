@@ -36,17 +36,12 @@ public class EndScript : MonoBehaviour {
 			if (!scripts.statistics.wormsReachedExitDictionary.ContainsKey(wormScript.GetInstanceID())) {
 				scripts.statistics.wormsReachedExitDictionary.Add(wormScript.GetInstanceID(), wormScript);
 			}
-			
-			if (!levelHasEnded) {
-				scriptObject.GetComponent<ScoringSystem>().end();
-				levelHasEnded = true;
-			}
 		}
 	}
 
 	// Update is called once per frame
 	void Update () {
-		if (scripts.statistics.wormsDictionary.Count == 0 && scripts.statistics.wormsReachedExitDictionary.Count > 0 && !levelHasEnded) {
+		if (scripts.statistics.wormsReachedExitDictionary.Count > 0 && !levelHasEnded) {
 			scriptObject.GetComponent<ScoringSystem>().end();
 			Debug.Log("GameTime: " + scriptObject.GetComponent<ScoringSystem>().getTime());
 			Debug.Log("Secrets found: " + scriptObject.GetComponent<ScoringSystem>().getSecretsFound() + " out of " + scriptObject.GetComponent<ScoringSystem>().getTotalSecrets());

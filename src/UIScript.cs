@@ -145,6 +145,7 @@ public class UIScript : MonoBehaviour
 
 	void EnableControls()
 	{
+		introIsOver = true;
 		if(GestureContainer)
 			GestureContainer.SetActive(true);
 	}

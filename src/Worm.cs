@@ -70,16 +70,20 @@ public class Worm : MonoBehaviour {
 	public void UpdateCosmetics()
 	{
 		string name = PlayerPrefs.GetString (CosmeticsManager.CosmeticsType.hat.ToString ());
+		HatPrefab = Resources.Load(name) as GameObject ?? HatPrefab;
 		if (HatPrefab)
 		{
+			if (Hat) Destroy(Hat);
 			Hat = Instantiate(HatPrefab, AttachmentPointHat.transform.position, Quaternion.identity) as GameObject;
 			Hat.transform.parent = AttachmentPointHat.transform;
 			Hat.GetComponent<CosmeticItemDescription>().ApplyPosition();
 		}
 
 		name = PlayerPrefs.GetString (CosmeticsManager.CosmeticsType.face.ToString ());
+		FacePrefab = Resources.Load(name) as GameObject ?? FacePrefab;
 		if (FacePrefab)
 		{
+			if (Face) Destroy(Face);
 			Face = Instantiate(FacePrefab, AttachmentPointFace.transform.position, Quaternion.identity) as GameObject;
 			Face.transform.parent = AttachmentPointFace.transform;
 			Face.GetComponent<CosmeticItemDescription>().ApplyPosition();

@@ -19,5 +19,20 @@ public class Worm_Dead_Cosmetics : MonoBehaviour {
 
 	public void UpdateCosmetics()
 	{
+		Hat = Wear(CosmeticsManager.CosmeticsType.hat, AttachmentPointHat, Hat);
+		Face = Wear(CosmeticsManager.CosmeticsType.face, AttachmentPointFace, Face);
+	}
+
+	// Puts the saved cosmetic of this type at the attachment point, in place of the one worn.
+	GameObject Wear(CosmeticsManager.CosmeticsType type, GameObject attachmentPoint, GameObject worn)
+	{
+		GameObject prefab = Resources.Load(PlayerPrefs.GetString(type.ToString())) as GameObject;
+		if (!prefab)
+			return worn;
+		if (worn) Destroy(worn);
+		GameObject cosmetic = Instantiate(prefab, attachmentPoint.transform.position, Quaternion.identity) as GameObject;
+		cosmetic.transform.parent = attachmentPoint.transform;
+		cosmetic.GetComponent<CosmeticItemDescription>().ApplyPosition();
+		return cosmetic;
 	}
 }

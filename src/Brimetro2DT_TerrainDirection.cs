@@ -1,0 +1,1 @@
+public enum Brimetro2DT_TerrainDirection { Top, Bottom, Left, Right }

@@ -1,0 +1,1 @@
+public enum DeathBy { Acid, Burn, Cold, Crush }
