@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -108,7 +107,7 @@ public class ControlTests : Play
 		Fingers(Finger(0, 0, TouchPhase.Stationary), Finger(2, 1, TouchPhase.Began));
 		Assert.Equal(new Vector3(2, 1, 10), GameObject.Find("Push(Clone)").transform.position);
 		Fingers(Finger(0, 0, TouchPhase.Stationary), Finger(-1, 0, TouchPhase.Began));
-		Assert.Single(GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name == "Push(Clone)"));
+		Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "Push(Clone)");
 		Fingers(Finger(0, 0, TouchPhase.Stationary));
 		Host.Step();
 		Assert.Null(GameObject.Find("Push(Clone)"));

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -29,8 +28,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject copy = Host.Clone((GameObject)original, position, rotation);
-			return copy;
+			return Host.Clone((GameObject)original, position, rotation);
 		}
 
 		public static void Destroy(Object obj, float delay = 0) { Host.Destroy(obj, delay); }
