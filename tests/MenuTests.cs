@@ -42,7 +42,7 @@ public class MenuTests : Play
 		Host.Step();
 		Assert.Equal(1, Application.loadedLevel);
 		Make("Title", typeof(Game)).GetComponent<Game>().ClickExit();
-		Assert.True(Host.Quitted);
+		Assert.True(Host.quit);
 	}
 
 	[Fact]
@@ -114,7 +114,7 @@ public class MenuTests : Play
 		Make("Back", typeof(Back)).GetComponent<Back>().option = Back.BackOption.ExitGame;
 		Host.keysDown.Add(KeyCode.Escape);
 		Host.Run(0.2f);
-		Assert.True(Host.Quitted);
+		Assert.True(Host.quit);
 	}
 
 	[Fact]
