@@ -46,7 +46,6 @@ public static class Level
 		Make("Backdrop", ui.IntroLayerObject, typeof(Image));
 		ui.Level = Make("Level", ui.IntroLayerObject, typeof(Text)).GetComponent<Text>();
 		ui.Title = Make("Title", ui.IntroLayerObject, typeof(Text)).GetComponent<Text>();
-		ui.LevelText = "";
 		ui.TitleText = "First Steps";
 		Victory = Make("VictoryCanvas", null, typeof(Canvas), typeof(VictoryScreen));
 		VictoryScreen victory = Victory.GetComponent<VictoryScreen>();

@@ -36,9 +36,10 @@ public class CosmeticsTests : Play
 			Slot(panel, Cosmetic("Crown", false), 2);
 			Slot(panel, Cosmetic("Mask", false), 4);
 			Slot(panel, null, 6);
+			GameObject system = Make("CosmeticsSystem", typeof(CosmeticsManager));
 			CosmeticSelection selection = Make("Selector", typeof(CosmeticSelection), typeof(BoxCollider2D)).GetComponent<CosmeticSelection>();
 			selection.GetComponent<BoxCollider2D>().isTrigger = true;
-			selection.CosmeticsSystem = Make("CosmeticsSystem", typeof(CosmeticsManager));
+			selection.CosmeticsSystem = system;
 			selection.contentPanel = panel;
 			selection.firstSelection = panel.transform.GetChild(0).gameObject;
 		});

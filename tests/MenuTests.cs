@@ -124,11 +124,16 @@ public class MenuTests : Play
 		Scene(0, () => {
 			Music first = Make("Music", typeof(Music)).GetComponent<Music>();
 			first.prefabMusicObject = Host.Prefab(Make("Player", typeof(Music), typeof(AudioSource)));
+			first.prefabMusicObject.GetComponent<AudioSource>().clip = theme;
 			first.theme = theme;
 			first.backgroundSound = background;
 		});
 		Host.Run(0.1f);
 		AudioSource player = GameObject.Find("MusicObject").GetComponent<AudioSource>();
+		Assert.True(player.isPlaying);
+		Application.LoadLevel(1);
+		Host.Step();
+		Assert.True(player.isPlaying);
 		Application.LoadLevel(3);
 		Host.Step();
 		Assert.Same(background, player.clip);

@@ -33,10 +33,10 @@ public class WorldMapTests : Play
 				button.tag = "WorldMapLevelButton";
 				button.transform.position = new Vector3(3 * (level - 4), 0);
 				button.GetComponent<LerpSize>().enabled = false;
+				button.GetComponent<LerpSize>().curve = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 2));
 				LevelInformation info = button.GetComponent<LevelInformation>();
 				info.Level = level;
 				info.Enabled = level == 3;
-				info.Title = "";
 				info.Description = "Level " + level;
 				info.displayInfo = display;
 			}
@@ -86,6 +86,7 @@ public class WorldMapTests : Play
 		Assert.Equal(3, display.SelectedLevel);
 		Assert.True(Button(3).GetComponent<LerpSize>().enabled);
 		Assert.NotEqual(0, Button(3).transform.eulerAngles.z);
+		Assert.InRange(Button(3).transform.localScale.x, 1.1f, 1.5f);
 		Assert.True(display.buttonScript.interactable);
 		Host.mousePosition = new Vector3(400 + 3 / (5 * 800 / 600f) * 400, 300);
 		Host.mouseDown = true;
@@ -94,7 +95,7 @@ public class WorldMapTests : Play
 		Assert.Equal("Level 3", display.Title.text);
 		Assert.False(display.buttonScript.interactable);
 		Assert.False(Button(3).GetComponent<LerpSize>().enabled);
-		Assert.Equal(0, Button(3).transform.eulerAngles.z);
+		Assert.Equal(new Vector3(65, 65, 1), Button(3).transform.localScale);
 		Assert.True(Button(5).GetComponent<LerpSize>().enabled);
 	}
 

@@ -133,6 +133,10 @@ public class WormAndHazardTests : Play
 		Scene(3, () => {
 			Make("Wall", typeof(BoxCollider2D)).layer = 8;
 			GameObject.Find("Wall").transform.position = new Vector3(0, 5);
+			Make("Edge", typeof(EdgeCollider2D)).layer = 8;
+			GameObject.Find("Edge").GetComponent<EdgeCollider2D>().points = new[] { new Vector2(-1, 3), new Vector2(1, 3) };
+			Make("Ball", typeof(CircleCollider2D)).layer = 8;
+			GameObject.Find("Ball").transform.position = new Vector3(0, 2);
 			GameObject beam = Make("Beam", typeof(Brimetro2DT_PathTerrain), typeof(EdgeCollider2D));
 			beam.GetComponent<Brimetro2D_Path>().pathVerts.AddRange(new[] { Vector2.zero, Vector2.zero });
 			BeamShooter shooter = Make("Shooter", typeof(BeamShooter)).GetComponent<BeamShooter>();
@@ -143,8 +147,11 @@ public class WormAndHazardTests : Play
 		});
 		GameObject shot = GameObject.Find("Beam(Clone)");
 		Host.Step();
-		Assert.Equal(new Vector2(0, 4.5f), shot.GetComponent<Brimetro2D_Path>().pathVerts[1]);
-		Assert.Equal(new Vector2(0, 4.5f), shot.GetComponent<EdgeCollider2D>().points[1]);
+		Assert.Equal(new Vector2(0, 1.5f), shot.GetComponent<Brimetro2D_Path>().pathVerts[1]);
+		GameObject.Find("Ball").SetActive(false);
+		Host.Step();
+		Assert.Equal(new Vector2(0, 3), shot.GetComponent<EdgeCollider2D>().points[1]);
+		GameObject.Find("Edge").SetActive(false);
 		Host.Run(0.6f);
 		Assert.Equal(Vector2.zero, shot.GetComponent<Brimetro2D_Path>().pathVerts[1]);
 		Host.Run(1);

@@ -26,6 +26,9 @@ namespace UnityEngine
 		// The point of this shape nearest to p: p itself when it lies inside.
 		internal abstract Vector2 Closest(Vector2 p);
 
+		// The distance along the ray (direction of length 1) to this shape, or none within maxDistance.
+		internal abstract float? Cast(Vector2 origin, Vector2 direction, float maxDistance);
+
 		internal bool Overlaps(Collider2D other)
 		{
 			CircleCollider2D circle = this as CircleCollider2D ?? other as CircleCollider2D;
@@ -50,6 +53,16 @@ namespace UnityEngine
 			Vector2 d = p - center;
 			return d.magnitude <= worldRadius ? p : center + d.normalized * worldRadius;
 		}
+
+		internal override float? Cast(Vector2 origin, Vector2 direction, float maxDistance)
+		{
+			Vector2 m = origin - center;
+			float b = Vector2.Dot(m, direction), c = m.sqrMagnitude - worldRadius * worldRadius;
+			if (c <= 0)
+				return 0;
+			float t = -b - Mathf.Sqrt(b * b - c);
+			return b < 0 && b * b >= c && t <= maxDistance ? t : (float?)null;
+		}
 	}
 
 	public class BoxCollider2D : Collider2D
@@ -63,24 +76,49 @@ namespace UnityEngine
 			Vector2 c = center;
 			return new Vector2(Mathf.Clamp(p.x, c.x - half.x, c.x + half.x), Mathf.Clamp(p.y, c.y - half.y, c.y + half.y));
 		}
+
+		internal override float? Cast(Vector2 origin, Vector2 direction, float maxDistance)
+		{
+			Vector2 c = center, h = half;
+			return Host.Slab(new[] { origin.x, origin.y }, new[] { direction.x, direction.y }, new[] { c.x - h.x, c.y - h.y }, new[] { c.x + h.x, c.y + h.y }, maxDistance);
+		}
 	}
 
 	public class EdgeCollider2D : Collider2D
 	{
 		public Vector2[] points = new Vector2[0];
 
+		Vector2 Point(int i) { return transform.TransformPoint(points[i] + offset); }
+
 		internal override Vector2 Closest(Vector2 p)
 		{
 			Vector2 best = center;
 			for (int i = 1; i < points.Length; i++)
 			{
-				Vector2 a = transform.TransformPoint(points[i - 1] + offset), b = transform.TransformPoint(points[i] + offset);
+				Vector2 a = Point(i - 1), b = Point(i);
 				float t = (b - a).sqrMagnitude < 1e-10f ? 0 : Mathf.Clamp01(Vector2.Dot(p - a, b - a) / (b - a).sqrMagnitude);
 				Vector2 q = a + (b - a) * t;
 				if (i == 1 || (q - p).sqrMagnitude < (best - p).sqrMagnitude)
 					best = q;
 			}
 			return best;
+		}
+
+		// The nearest crossing of the ray with a segment, where o + t d = a + s (b - a).
+		internal override float? Cast(Vector2 origin, Vector2 direction, float maxDistance)
+		{
+			float? nearest = null;
+			for (int i = 1; i < points.Length; i++)
+			{
+				Vector2 a = Point(i - 1), e = Point(i) - a, w = a - origin;
+				float cross = direction.x * e.y - direction.y * e.x;
+				if (Mathf.Abs(cross) < 1e-8f)
+					continue;
+				float t = (w.x * e.y - w.y * e.x) / cross, s = (w.x * direction.y - w.y * direction.x) / cross;
+				if (t >= 0 && t <= maxDistance && s >= 0 && s <= 1 && (nearest == null || t < nearest))
+					nearest = t;
+			}
+			return nearest;
 		}
 	}
 
@@ -102,20 +140,19 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
-		// The nearest box on the mask's layers along the ray.
+		// The nearest collider on the mask's layers along the ray.
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
 			RaycastHit2D hit = new RaycastHit2D();
 			float nearest = distance;
 			direction = direction.normalized;
-			foreach (BoxCollider2D box in Host.Live().SelectMany(g => g.GetComponents<BoxCollider2D>()).Where(b => b.enabled && (layerMask & 1 << b.gameObject.layer) != 0))
+			foreach (Collider2D collider in Host.Live().SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled && (layerMask & 1 << c.gameObject.layer) != 0))
 			{
-				Vector2 c = box.center, h = box.half;
-				float? t = Host.Slab(new[] { origin.x, origin.y }, new[] { direction.x, direction.y }, new[] { c.x - h.x, c.y - h.y }, new[] { c.x + h.x, c.y + h.y }, nearest);
+				float? t = collider.Cast(origin, direction, nearest);
 				if (t.HasValue)
 				{
 					nearest = t.Value;
-					hit = new RaycastHit2D { point = origin + direction * nearest, collider = box };
+					hit = new RaycastHit2D { point = origin + direction * nearest, collider = collider };
 				}
 			}
 			return hit;
@@ -237,6 +274,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
+		public bool playOnAwake = true;
 		bool playing;
 		float oneShotEnd = -1;
 

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -85,6 +86,14 @@ namespace UnityEngine
 				if (!components.Any(c => r.type.IsInstanceOfType(c)))
 					AddComponent(r.type);
 			Component added = Attach((Component)Activator.CreateInstance(type, true));
+			// As a scene holds a field left empty: an empty string, array or list, not null.
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => f.GetValue(added) == null))
+				if (f.FieldType == typeof(string))
+					f.SetValue(added, "");
+				else if (f.FieldType.IsArray)
+					f.SetValue(added, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+				else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+					f.SetValue(added, Activator.CreateInstance(f.FieldType));
 			Host.Awaken(this);
 			return added;
 		}
@@ -178,11 +187,12 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		public bool enabled = true;
+		internal bool awoken;
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool awoken, started;
+		internal bool started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine, null); }
 
