@@ -14,11 +14,8 @@ public class BounceOnce : MonoBehaviour {
     }
 
     void Update() {
-        // Time counts from the first frame, not from Trigger, so the curve is sampled at total
-        // elapsed seconds.
-        time += Time.deltaTime;
-        
         if (run) {
+            time += Time.deltaTime;
             transform.localScale = new Vector3(size.x * curve.Evaluate(time), size.y * curve.Evaluate(time), size.z);
         }
     }

@@ -24,7 +24,7 @@ public class Button : MonoBehaviour {
 	}
 	
 	void OnTriggerEnter2D(Collider2D other){
-		if (!isCurrentlyPressed && other.transform && other.transform.parent && other.transform.parent.gameObject.tag == "PlayerWorm"){
+		if (other.transform && other.transform.parent && other.transform.parent.gameObject.tag == "PlayerWorm"){
 			GameObject worm = other.transform.parent.gameObject;
 			if (!trackedWorms.ContainsKey(worm.GetInstanceID())) {
 				trackedWorms.Add(worm.GetInstanceID(), worm);

@@ -34,7 +34,7 @@ public class FollowCamera : MonoBehaviour
         }
         else if (newOrthographicSize > MaxZoomValue)
         {
-            newOrthographicSize = 7;
+            newOrthographicSize = MaxZoomValue;
         }
         cameraObject.orthographicSize = Mathf.Lerp(currentOrthographicSize, newOrthographicSize, 2f * Time.deltaTime);
     }

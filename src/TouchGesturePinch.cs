@@ -82,7 +82,7 @@ public class TouchGesturePinch : MonoBehaviour {
 			foreach (GameObject item in GameObject.FindGameObjectsWithTag("PlayerWorm"))
 			{
 				if(!item.transform.FindChild("Head").GetComponent<Worm>().MovementEnabled){
-					break;
+					continue;
 				}
 				
 				Vector3 diff = item.transform.position - center;

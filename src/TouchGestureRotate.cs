@@ -115,11 +115,9 @@ public class TouchGestureRotate : MonoBehaviour
 		midpoint /= scripts.statistics.wormsDictionary.Count;
 		foreach(KeyValuePair<int, Worm> pair in scripts.statistics.wormsDictionary)
 		{
-			// This leaves the whole loop at the first worm with movement disabled, so worms after
-			// it in dictionary order are not pushed either.
 			if(!pair.Value.MovementEnabled)
 			{
-				break;
+				continue;
 			}
 			Vector3 diff = (pair.Value.transform.position - midpoint);
 			float distance = diff.magnitude;

@@ -68,6 +68,7 @@ public class ControlTests : Play
 	public void PinchingPushesTheWormsFromOrPullsThemToTheirCentre()
 	{
 		Worm[] worms = Level(typeof(TouchGesturePinch), -1, 0, 1, 0);
+		worms[0].MovementEnabled = false;
 		Host.keys.Add(KeyCode.Plus);
 		Host.Run(0.1f);
 		Assert.True(worms[1].ParentRigidbody.velocity.x > 0);
@@ -77,7 +78,7 @@ public class ControlTests : Play
 		Fingers(Finger(-1, 0, TouchPhase.Moved), Finger(1, 0, TouchPhase.Moved));
 		Host.Run(0.5f);
 		Assert.True(worms[1].ParentRigidbody.velocity.x < 0);
-		Assert.True(worms[0].ParentRigidbody.velocity.x > 0);
+		Assert.Equal(Vector2.zero, worms[0].ParentRigidbody.velocity);
 	}
 
 	[Fact]
@@ -85,10 +86,11 @@ public class ControlTests : Play
 	{
 		Worm[] worms = Level(typeof(TouchGestureRotate), -1, 0, 1, 0);
 		GameObject.Find("Gestures").GetComponent<TouchGestureRotate>().rotAngleMinimum = 5;
+		worms[0].MovementEnabled = false;
 		Host.keys.Add(KeyCode.Q);
 		Host.Run(0.04f);
 		Assert.True(worms[1].ParentRigidbody.velocity.y > 0);
-		Assert.True(worms[0].ParentRigidbody.velocity.y < 0);
+		Assert.Equal(Vector2.zero, worms[0].ParentRigidbody.velocity);
 		Host.keys.Add(KeyCode.E);
 		Host.Run(0.2f);
 		Assert.True(worms[1].ParentRigidbody.velocity.y > 0);
@@ -135,18 +137,24 @@ public class ControlTests : Play
 	[Fact]
 	public void TheAverageCameraFollowsAllWormsAndZoomsOutForMany()
 	{
-		float[] xy = new float[24];
-		for (int i = 0; i < 12; i++)
+		float[] xy = new float[28];
+		for (int i = 0; i < 14; i++)
 			xy[2 * i] = 2 * i;
-		Level(typeof(FollowCamera), xy);
-		FollowCamera follow = GameObject.Find("Gestures").GetComponent<FollowCamera>();
-		follow.cameraObject = Camera.main;
-		follow.MaxZoomValue = 5;
-		follow.textField = Make("Size", typeof(Text)).GetComponent<Text>();
+		FollowCamera follow = null;
+		Scene(3, () => {
+			Worms(xy);
+			follow = Make("Follow", typeof(FollowCamera)).GetComponent<FollowCamera>();
+			follow.cameraObject = Camera.main;
+			follow.MaxZoomValue = 8;
+			follow.textField = Make("Size", typeof(Text)).GetComponent<Text>();
+		});
 		Host.Run(3);
-		Assert.Equal(11, Camera.main.transform.position.x, 2);
+		Assert.Equal(13, Camera.main.transform.position.x, 2);
 		Assert.Equal(7, Camera.main.orthographicSize, 2);
 		Assert.StartsWith("Orthographic size: 6.99", follow.textField.text);
+		follow.MaxZoomValue = 6;
+		Host.Run(3);
+		Assert.Equal(6, Camera.main.orthographicSize, 2);
 	}
 
 	[Fact]

@@ -67,11 +67,15 @@ public class LevelObjectTests : Play
 			b.GetComponent<Button>().spriteState = looks;
 			b.GetComponent<Button>().ac_enter = Clip(0.1f);
 			b.GetComponent<Button>().ac_activation = Clip(0.1f);
+			Level.Worm(new Vector3(0, 0.4f)).Parent.name = "Second";
 			return b;
 		});
 		Assert.Same(looks[1], button.GetComponent<SpriteRenderer>().sprite);
 		Assert.True(button.GetComponent<AudioSource>().isPlaying);
 		worm.Parent.transform.position = new Vector3(5, 0);
+		Host.Run(0.2f);
+		Assert.Same(looks[1], button.GetComponent<SpriteRenderer>().sprite);
+		GameObject.Find("Second").transform.position = new Vector3(5, 3);
 		Host.Run(0.06f);
 		Assert.Same(looks[1], button.GetComponent<SpriteRenderer>().sprite);
 		Host.Run(0.1f);
@@ -173,7 +177,7 @@ public class LevelObjectTests : Play
 		Assert.Equal(1 + Mathf.Abs(Mathf.Sin(0.5f)) / 2, GameObject.Find("Pulse").transform.localScale.x, 4);
 		GameObject.Find("Bounce").GetComponent<BounceOnce>().Trigger();
 		Host.Run(0.5f);
-		Assert.Equal(new Vector3(2, 2, 1), GameObject.Find("Bounce").transform.localScale);
+		Assert.Equal(new Vector3(1.5f, 1.5f, 1), GameObject.Find("Bounce").transform.localScale);
 	}
 
 	[Fact]
