@@ -27,10 +27,10 @@ public class ChartboostPersistentObject : MonoBehaviour
             &&
             Application.loadedLevelName != "Menu"
             &&
-            diff.Minutes >= minutesBetweenAds &&
+            diff.TotalMinutes >= minutesBetweenAds &&
             this.enable
             ) {
-            Debug.Log("No worms are alive! Showing ad because it's been " + diff.Minutes + " minutes since the last one!");
+            Debug.Log("No worms are alive! Showing ad because it's been " + diff.TotalMinutes + " minutes since the last one!");
             Chartboost.showInterstitial(CBLocation.GameOver);
             lastShown = System.DateTime.Now;
         }

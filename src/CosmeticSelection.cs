@@ -27,13 +27,15 @@ public class CosmeticSelection : MonoBehaviour {
 				}
 			}
 			
-			Vector2 pos = contentPanel.GetComponent<RectTransform>().anchoredPosition;
-			
-			pos.x -= (selectedChild.GetComponent<RectTransform>().anchoredPosition.x - contentPanel.transform.GetChild(0).GetComponent<RectTransform>().anchoredPosition.x);
-			
-			contentPanel.GetComponent<RectTransform>().anchoredPosition = pos;
-			
-			firstSelection = selectedChild.gameObject;
+			if (selectedChild) {
+				Vector2 pos = contentPanel.GetComponent<RectTransform>().anchoredPosition;
+				
+				pos.x -= (selectedChild.GetComponent<RectTransform>().anchoredPosition.x - contentPanel.transform.GetChild(0).GetComponent<RectTransform>().anchoredPosition.x);
+				
+				contentPanel.GetComponent<RectTransform>().anchoredPosition = pos;
+				
+				firstSelection = selectedChild.gameObject;
+			}
 		}
 		if (firstSelection) {
 			Select(firstSelection);

@@ -5,9 +5,10 @@ public class DeadWormPersistence : MonoBehaviour {
     /// <summary>
     /// Records the level this object was created in.
     /// </summary>
-    private int belongsToLevel = Application.loadedLevel;
+    private int belongsToLevel;
 
     void Start() {
+        belongsToLevel = Application.loadedLevel;
         DontDestroyOnLoad(gameObject);
     }
 

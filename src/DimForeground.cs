@@ -21,11 +21,11 @@ public class DimForeground : MonoBehaviour
 
 	void Start()
 	{
-		// Both colours come from the terrain's starting vertex colour. Only the dimmed one has its
-		// alpha replaced.
-		endColor = gameObject.GetComponent<Brimetro2DT_PathTerrain>().vertexColor;
+		// Both colours come from the terrain's starting vertex colour, or the sprite's colour where
+		// there is no terrain. Only the dimmed one has its alpha replaced.
+		endColor = gameObject.GetComponent<Brimetro2DT_PathTerrain>() ? gameObject.GetComponent<Brimetro2DT_PathTerrain>().vertexColor : gameObject.GetComponent<SpriteRenderer>().color;
+		startColor = endColor;
 		endColor.a = dimAlpha;
-		startColor = gameObject.GetComponent<Brimetro2DT_PathTerrain>().vertexColor;
 	}
 
 	IEnumerator dim()
@@ -83,7 +83,7 @@ public class DimForeground : MonoBehaviour
             }
             else if(myRenderer != null)
             {
-            	myRenderer.color = Color.Lerp(myRenderer.color, endColor, progress);
+            	myRenderer.color = Color.Lerp(myRenderer.color, startColor, progress);
             }
             
             progress += increment;

@@ -30,7 +30,8 @@ public class SplineDecorator : MonoBehaviour {
 				
 				float angle = 0;
 				if (lookForward) {
-					angle = Vector3.Angle(position, position + (spline.GetDirection(p * stepSize)));
+					Vector3 direction = spline.GetDirection(p * stepSize);
+					angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
 					item.transform.RotateAround(item.transform.position, angle);
 					Debug.Log(angle);
 				}

@@ -81,6 +81,10 @@ public class TouchGestureRotate : MonoBehaviour
 		midpoint /= scripts.statistics.wormsDictionary.Count;
 		foreach(KeyValuePair<int, Worm> pair in scripts.statistics.wormsDictionary)
 		{
+			if(!pair.Value.MovementEnabled)
+			{
+				continue;
+			}
 			Vector3 diff = (pair.Value.transform.position - midpoint);
 			float distance = diff.magnitude;
 			Vector3 dir = diff/distance;

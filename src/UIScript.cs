@@ -34,7 +34,7 @@ public class UIScript : MonoBehaviour
 
 		if(enable && GestureContainer)
 			GestureContainer.SetActive(false);
-		else
+		else if(GestureContainer)
 			GestureContainer.SetActive(true);
 
 		if(defeatViewObject)

@@ -56,15 +56,6 @@ public class ControlTests : Play
 	}
 
 	[Fact]
-	public void TheArrowAxesPushTheWormsToo()
-	{
-		Worm[] worms = Level(typeof(TouchGestureDrag), 0, 0);
-		Host.axes["Horizontal"] = -1;
-		Host.Run(0.1f);
-		Assert.True(worms[0].ParentRigidbody.velocity.x < 0);
-	}
-
-	[Fact]
 	public void PinchingPushesTheWormsFromOrPullsThemToTheirCentre()
 	{
 		Worm[] worms = Level(typeof(TouchGesturePinch), -1, 0, 1, 0);

@@ -81,6 +81,8 @@ public class CosmeticsTests : Play
 		selection = Panel();
 		Assert.Equal(6, selection.contentPanel.GetComponent<RectTransform>().anchoredPosition.x, 3);
 		Assert.Same(SlotOf(selection, 2).gameObject, selection.currentSelection);
+		PlayerPrefs.SetString("hat", "Gone");
+		Assert.NotNull(Panel().currentSelection);
 	}
 
 	[Fact]

@@ -127,7 +127,9 @@ public class LevelObjectTests : Play
 	public void TheForegroundDimsWhileAWormIsInsideAndRestoresWhenItLeaves()
 	{
 		GameObject included = null;
+		SpriteRenderer sprite = null;
 		DimForeground dim = With<DimForeground>(() => {
+			sprite = Trigger("Sprite", Vector3.zero, typeof(DimForeground), typeof(SpriteRenderer), typeof(BoxCollider2D)).GetComponent<SpriteRenderer>();
 			GameObject fore = Trigger("Foreground", Vector3.zero, typeof(DimForeground), typeof(Brimetro2DT_PathTerrain), typeof(BoxCollider2D));
 			included = Make("Included", typeof(Brimetro2DT_PathTerrain));
 			fore.GetComponent<DimForeground>().includedObjects = new[] { included };
@@ -136,9 +138,11 @@ public class LevelObjectTests : Play
 		Host.Run(0.6f);
 		Assert.InRange(dim.GetComponent<Brimetro2DT_PathTerrain>().vertexColor.a, 0.5f, 0.55f);
 		Assert.InRange(included.GetComponent<Brimetro2DT_PathTerrain>().vertexColor.a, 0.5f, 0.55f);
+		Assert.InRange(sprite.color.a, 0.5f, 0.55f);
 		worm.Parent.transform.position = new Vector3(5, 0);
 		Host.Run(0.6f);
 		Assert.InRange(dim.GetComponent<Brimetro2DT_PathTerrain>().vertexColor.a, 0.95f, 1);
+		Assert.InRange(sprite.color.a, 0.95f, 1);
 	}
 
 	[Fact]
@@ -193,13 +197,14 @@ public class LevelObjectTests : Play
 				SplineDecorator decorator = Make(loop ? "Loop" : "Open", typeof(SplineDecorator)).GetComponent<SplineDecorator>();
 				decorator.spline = spline;
 				decorator.frequency = 2;
+				decorator.lookForward = true;
 				decorator.items = new[] { Host.Prefab(Make("A")), Host.Prefab(Make("B")) };
 			}
 		});
 		Transform open = GameObject.Find("Open").transform, loop = GameObject.Find("Loop").transform;
 		Assert.Equal(4, open.childCount);
 		Assert.Equal(new Vector3(1, 5), open.GetChild(0).position);
-		Assert.Equal(new Vector3(2, 5), open.GetChild(1).position);
+		Assert.Equal(0, open.GetChild(1).eulerAngles.z, 3);
 		Assert.Equal(new Vector3(4, 5), open.GetChild(3).position);
 		Assert.Equal("B(Clone)", open.GetChild(3).name);
 		Assert.Equal(new Vector3(1, 5), loop.GetChild(0).position);
