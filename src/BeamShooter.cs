@@ -37,7 +37,7 @@ public class BeamShooter : MonoBehaviour {
 		vert1.y = (hit.point.y) + beamTracked.transform.position.y;
 		// Path verts are relative to the beam object, so the start is this object's offset from
 		// it.
-		beamTracked.GetComponent<Brimetro2D_Path>().pathVerts[0] = (Vector2)(gameObject.transform.position - beamTracked.transform.position);
+		beamTracked.GetComponent<Brimetro2D_Path>().pathVerts[0] = gameObject.transform.position - beamTracked.transform.position;
 		beamTracked.GetComponent<Brimetro2D_Path>().pathVerts[1] = vert1;
 		beamTracked.GetComponent<Brimetro2DT_PathTerrain>().Build(true);	
 	}

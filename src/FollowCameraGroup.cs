@@ -82,7 +82,7 @@ public class FollowCameraGroup : MonoBehaviour {
 			if(cameraObject != null)
 			{
 				//start follow worm unequal position of camera
-				temp.x = newTargetPosition.x;; 
+				temp.x = newTargetPosition.x;
 				temp.y = newTargetPosition.y;
 				temp.z = cameraObject.transform.position.z;
 
@@ -125,7 +125,6 @@ public class FollowCameraGroup : MonoBehaviour {
 		if(!enabled){
 			return;
 		}
-		int numOfSelectedWorms = validWormToFollow.Count;
 		float oldResolution = cameraObject.orthographicSize;
 
 		newResolution = 5f;

@@ -16,7 +16,7 @@ public class Spikey : MonoBehaviour {
 		for (int i = 0; i < 6; i++) {
 			int rotationAngle = i * 60 + 30;
 			GameObject missile = Instantiate(MissilePrefab, transform.position, Quaternion.Euler(new Vector3(0, 0, rotationAngle))) as GameObject;
-			missile.GetComponent<Rigidbody2D>().AddForce(new Vector2(Mathf.Cos((float)rotationAngle * Mathf.Deg2Rad), Mathf.Sin((float)rotationAngle * Mathf.Deg2Rad)) * 30);
+			missile.GetComponent<Rigidbody2D>().AddForce(new Vector2(Mathf.Cos(rotationAngle * Mathf.Deg2Rad), Mathf.Sin(rotationAngle * Mathf.Deg2Rad)) * 30);
 			Destroy(missile, 5);
 		}
 	}

@@ -38,7 +38,7 @@ public class TouchGestureRotate : MonoBehaviour
 				var angle = Vector2.Angle(startVector, newVector);
 				// Vector2.Angle has no sign, so the sign of the cross product's z picks the
 				// direction. A z of 0 turns neither way.
-				var cross = Vector3.Cross((Vector3)startVector,(Vector3)newVector);
+				var cross = Vector3.Cross(startVector,newVector);
 				if(angle > rotAngleMinimum)
 				{
 				 	if(cross.z > 0)

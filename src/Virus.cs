@@ -68,10 +68,8 @@ public class Virus : MonoBehaviour {
 	}
 	
 	IEnumerator TurnOnColliders(float delay, GameObject obj){
-		GameObject o = obj;
-		
 		yield return new WaitForSeconds(delay);
-		foreach(CircleCollider2D c in o.GetComponents<CircleCollider2D>())
+		foreach(CircleCollider2D c in obj.GetComponents<CircleCollider2D>())
 		{
 			c.enabled = true;
 		}
