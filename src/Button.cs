@@ -43,12 +43,12 @@ public class Button : MonoBehaviour {
 			GameObject worm = other.transform.parent.gameObject;
 			if (trackedWorms.ContainsKey(worm.GetInstanceID())) {
 				trackedWorms.Remove(worm.GetInstanceID());
-				StartCoroutine(Courutine());
+				StartCoroutine(ReleaseIfEmpty());
 			}
 		}
 	}
 	
-	IEnumerator Courutine () {
+	IEnumerator ReleaseIfEmpty () {
 		yield return new WaitForSeconds(0.1f);
 		if (trackedWorms.Count == 0) {
 			isCurrentlyPressed = false;

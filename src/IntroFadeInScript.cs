@@ -39,7 +39,7 @@ public class IntroFadeInScript : MonoBehaviour {
 		StartCoroutine(FadeOutTitle(3.2f));
 
 		// Starts the backdrop fade at the same moment Level starts fading out.
-		StartCoroutine(WaitAndPrint(3f));
+		StartCoroutine(FadeOutIntroLayer(3f));
 	}
 	
 	IEnumerator FadeInLevel(float waitTime) {
@@ -70,7 +70,7 @@ public class IntroFadeInScript : MonoBehaviour {
 		
 	}
 
-    IEnumerator WaitAndPrint(float waitTime) {
+    IEnumerator FadeOutIntroLayer(float waitTime) {
         yield return new WaitForSeconds(waitTime);
         // Only the first child's Image is faded. It takes 3 seconds and follows Time.timeScale.
         IntroLayerObject.transform.GetChild(0).GetComponent<Image>().CrossFadeAlpha(0, 3f, false);

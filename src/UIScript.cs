@@ -20,7 +20,7 @@ public class UIScript : MonoBehaviour
 	bool clickedRestart = false;
 	Scripts scripts;
 
-	Coroutine coroutine1, coroutine2, coroutine3, coroutine4, coroutine5;
+	Coroutine levelFadeIn, titleFadeIn, levelFadeOut, titleFadeOut, introLayerFadeOut;
 
 	void Start()
 	{
@@ -69,11 +69,11 @@ public class UIScript : MonoBehaviour
 		{
 			// Intro timeline: the level fades in at 0.5 s and the title at 1.2 s, each over 1 s.
 			// They fade out at 3 s and 3.2 s. Controls unlock at 3 s.
-			coroutine1 = StartCoroutine(FadeInLevel(0.5f));
-			coroutine2 = StartCoroutine(FadeInTitle(1.2f));
-			coroutine3 = StartCoroutine(FadeOutLevel(3));
-			coroutine4 = StartCoroutine(FadeOutTitle(3.2f));
-			coroutine5 = StartCoroutine(WaitAndPrint(3));
+			levelFadeIn = StartCoroutine(FadeInLevel(0.5f));
+			titleFadeIn = StartCoroutine(FadeInTitle(1.2f));
+			levelFadeOut = StartCoroutine(FadeOutLevel(3));
+			titleFadeOut = StartCoroutine(FadeOutTitle(3.2f));
+			introLayerFadeOut = StartCoroutine(FadeOutIntroLayer(3));
 		}
 	}
 
@@ -101,7 +101,7 @@ public class UIScript : MonoBehaviour
 		Title.GetComponent<Text>().CrossFadeAlpha(0.0f, 1f, false);
 	}
 
-	IEnumerator WaitAndPrint(float waitTime) {
+	IEnumerator FadeOutIntroLayer(float waitTime) {
 		yield return new WaitForSeconds(waitTime);
 
 		IntroLayerObject.transform.GetChild(0).GetComponent<Image>().CrossFadeAlpha(0.0f, 3f, false);
@@ -121,20 +121,20 @@ public class UIScript : MonoBehaviour
 	/// </summary>
 	void StopIntro()
 	{
-		if(coroutine1 != null)
-			StopCoroutine(coroutine1);
+		if(levelFadeIn != null)
+			StopCoroutine(levelFadeIn);
 
-		if(coroutine2 != null)
-			StopCoroutine(coroutine2);
+		if(titleFadeIn != null)
+			StopCoroutine(titleFadeIn);
 
-		if(coroutine3 != null)
-			StopCoroutine(coroutine3);
+		if(levelFadeOut != null)
+			StopCoroutine(levelFadeOut);
 
-		if(coroutine4 != null)
-			StopCoroutine(coroutine4);
+		if(titleFadeOut != null)
+			StopCoroutine(titleFadeOut);
 
-		if(coroutine5 != null)
-			StopCoroutine(coroutine5);
+		if(introLayerFadeOut != null)
+			StopCoroutine(introLayerFadeOut);
 
 		Level.GetComponent<Text>().CrossFadeAlpha(0.0f, 0.4f, false);
 		Title.GetComponent<Text>().CrossFadeAlpha(0.0f, 0.4f, false);
