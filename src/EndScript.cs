@@ -13,9 +13,9 @@ public class EndScript : MonoBehaviour {
 
 	private bool skip;
 	
-	private Vector3 tempVector3 = Vector3.zero;
-	private Vector3 tempScalingVector3 = Vector3.zero;
-	private Vector3 tempVector3_2 = Vector3.zero;
+	private Vector3 exitPosition = Vector3.zero;
+	private Vector3 wormScale = Vector3.zero;
+	private Vector3 wormPosition = Vector3.zero;
 	
 	private CircleCollider2D collider;
 	
@@ -58,29 +58,29 @@ public class EndScript : MonoBehaviour {
 	void FixedUpdate() {
 		if (scripts.statistics.wormsReachedExitDictionary.Count != 0) {
 			foreach (var item in scripts.statistics.wormsReachedExitDictionary) {
-				tempVector3.x = collider.offset.x;
-				tempVector3.y = collider.offset.y;
-				tempVector3.z = 0;
+				exitPosition.x = collider.offset.x;
+				exitPosition.y = collider.offset.y;
+				exitPosition.z = 0;
 				
-				tempVector3 = Quaternion.Euler(0, 0, transform.rotation.eulerAngles.z) * tempVector3;
+				exitPosition = Quaternion.Euler(0, 0, transform.rotation.eulerAngles.z) * exitPosition;
 				
-				tempVector3.x += transform.position.x;
-				tempVector3.y += transform.position.y;
-				tempVector3.z = 0;
+				exitPosition.x += transform.position.x;
+				exitPosition.y += transform.position.y;
+				exitPosition.z = 0;
 				
-				tempVector3_2 = item.Value.Parent.transform.position;
+				wormPosition = item.Value.Parent.transform.position;
 				
-				tempVector3_2.z = 0;
+				wormPosition.z = 0;
 				
-				item.Value.Parent.transform.position = Vector3.Lerp(tempVector3_2, tempVector3, Time.deltaTime * 2);
+				item.Value.Parent.transform.position = Vector3.Lerp(wormPosition, exitPosition, Time.deltaTime * 2);
 				
-				tempScalingVector3 = Vector3.Lerp(item.Value.Parent.transform.localScale, Vector3.zero, Time.deltaTime);
+				wormScale = Vector3.Lerp(item.Value.Parent.transform.localScale, Vector3.zero, Time.deltaTime);
 				
-				tempScalingVector3.z = 0;
+				wormScale.z = 0;
 				
-				if (tempScalingVector3.magnitude > 0.1f) {
-					tempScalingVector3.z = 1;
-					item.Value.Parent.transform.localScale = tempScalingVector3;
+				if (wormScale.magnitude > 0.1f) {
+					wormScale.z = 1;
+					item.Value.Parent.transform.localScale = wormScale;
 				}
 				else {
 					item.Value.Parent.transform.localScale = Vector3.zero;

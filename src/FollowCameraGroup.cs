@@ -21,7 +21,7 @@ public class FollowCameraGroup : MonoBehaviour {
 	private Scripts scripts;
 
 	private Vector3 temp = Vector3.zero;
-	private float newResolution = 5f;
+	private float newSize = 5f;
 
 	// Use this for initialization
 	void Start () {
@@ -125,10 +125,10 @@ public class FollowCameraGroup : MonoBehaviour {
 		if(!enabled){
 			return;
 		}
-		float oldResolution = cameraObject.orthographicSize;
+		float oldSize = cameraObject.orthographicSize;
 
-		newResolution = 5f;
+		newSize = 5f;
 		
-		cameraObject.orthographicSize = Mathf.Lerp(oldResolution, newResolution, 2 * Time.deltaTime);
+		cameraObject.orthographicSize = Mathf.Lerp(oldSize, newSize, 2 * Time.deltaTime);
 	}
 }

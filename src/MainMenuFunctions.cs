@@ -61,9 +61,9 @@ public class MainMenuFunctions : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// levels is a build index for Application.LoadLevel.
+	/// level is a build index for Application.LoadLevel.
 	/// </summary>
-	IEnumerator FadeOutWithDelay(int levels)
+	IEnumerator FadeOutWithDelay(int level)
 	{
 		SceneFadeInOut script = GameObject.Find("Scripts").GetComponent<SceneFadeInOut>();
 		script.fadeOutDelay = 0;
@@ -71,7 +71,7 @@ public class MainMenuFunctions : MonoBehaviour {
 		script.FadeToBlack();
 		// Waits slightly longer than the 0.5 s fade so the screen is black before the scene loads.
 		yield return new WaitForSeconds(0.6f);
-		Application.LoadLevel(levels);
+		Application.LoadLevel(level);
 	}
 	
 	/// <summary>

@@ -15,22 +15,22 @@ public class Music : MonoBehaviour {
     /// only keep a reference to that object's AudioSource.
     /// </summary>
     void Start() {
-        GameObject objExists = GameObject.Find("MusicObject");
-        if (!objExists) {
-            objExists = Instantiate(prefabMusicObject, transform.position, Quaternion.identity) as GameObject;
-			objExists.GetComponent<Music>().backgroundSound = backgroundSound;
-			objExists.GetComponent<Music>().theme = theme;
-			objExists.GetComponent<Music>().creditsStart = creditsStart;
-			objExists.GetComponent<Music>().creditsLoop = creditsLoop;
+        GameObject musicObject = GameObject.Find("MusicObject");
+        if (!musicObject) {
+            musicObject = Instantiate(prefabMusicObject, transform.position, Quaternion.identity) as GameObject;
+			musicObject.GetComponent<Music>().backgroundSound = backgroundSound;
+			musicObject.GetComponent<Music>().theme = theme;
+			musicObject.GetComponent<Music>().creditsStart = creditsStart;
+			musicObject.GetComponent<Music>().creditsLoop = creditsLoop;
 			gameObject.GetComponent<Music>().enabled = false;
         }
         else {
-            audio = objExists.GetComponent<AudioSource>();
+            audio = musicObject.GetComponent<AudioSource>();
         }
         // The name must stay "MusicObject", because the Find above uses it to detect an existing
         // player.
-        objExists.name = "MusicObject";
-        DontDestroyOnLoad(objExists);
+        musicObject.name = "MusicObject";
+        DontDestroyOnLoad(musicObject);
     }
 
     void OnLevelWasLoaded(int level) {

@@ -20,7 +20,7 @@ public class Worm : MonoBehaviour {
 
 	private Scripts scripts;
 
-	private GameObject getScript;
+	private GameObject scriptObject;
 
 	public AudioClip AudioClipCollision;
 	private AudioSource audio;
@@ -38,7 +38,7 @@ public class Worm : MonoBehaviour {
 	void Start () {
 		scripts = GameObject.Find("Scripts").GetComponent<Scripts>();
 		scripts.statistics.wormsDictionary.Add(GetInstanceID(), gameObject.GetComponent<Worm>());
-		getScript = GameObject.Find ("Scripts");
+		scriptObject = GameObject.Find ("Scripts");
 
 		transform.position = new Vector3 (transform.position.x, transform.position.y, 0);
 	
@@ -93,8 +93,8 @@ public class Worm : MonoBehaviour {
 	public void Die(Transform cause) {
 		DeathBy? deathBy = cause.GetComponent<KillType>().DeathBy;
 		GameObject deathByObject = null;
-		if (deathBy != null && getScript) {
-			deathByObject = getScript.GetComponent<DeathType>().GetDeathByPrefab(deathBy.Value);
+		if (deathBy != null && scriptObject) {
+			deathByObject = scriptObject.GetComponent<DeathType>().GetDeathByPrefab(deathBy.Value);
 		}
 
 		//change the tag to differentiate from Checkpoint1 worms
@@ -116,26 +116,26 @@ public class Worm : MonoBehaviour {
 
 	void OnBecameVisible() 
 	{
-		if(getScript != null)
+		if(scriptObject != null)
 		{
-			getScript.GetComponent<ScreenIndicator>().removeWorm(this.gameObject);
+			scriptObject.GetComponent<ScreenIndicator>().removeWorm(this.gameObject);
 		}
 	}
 	
 	void OnBecameInvisible() 
 	{
-		if(getScript != null)
+		if(scriptObject != null)
 		{
-			getScript.GetComponent<ScreenIndicator>().addWorm(this.gameObject);
+			scriptObject.GetComponent<ScreenIndicator>().addWorm(this.gameObject);
 		}
 	}
 
 	void OnDestroy()
 	{
-		if(getScript != null)
+		if(scriptObject != null)
 		{
 			scripts.statistics.wormsDictionary.Remove(GetInstanceID());		//been declare in OnDestroy since the Parent's GameObject does not bubble this function
-			getScript.GetComponent<ScreenIndicator>().removeWorm(this.gameObject);	//Note: Called also when destroying the Checkpoint1's worm parent
+			scriptObject.GetComponent<ScreenIndicator>().removeWorm(this.gameObject);	//Note: Called also when destroying the Checkpoint1's worm parent
 		}
 	}
 
